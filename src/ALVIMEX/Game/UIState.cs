@@ -1,0 +1,9 @@
+namespace ALVIMEX.Game
+{
+    public enum UIState
+    {
+        PLAY,
+        CONTINUE,
+        GAMEOVER
+    }
+}

@@ -1,0 +1,9 @@
+public enum ClientMoveDirection
+{
+	DOWN,
+	UP,
+	LEFT,
+	RIGHT,
+	IDLE,
+	DIAGONAL
+}
