@@ -13,5 +13,4 @@ for (int frame = 0; frame < 10; frame++)
 GameView hud = UnityEngine.Object.FindObjectOfType<GameView>();
 Console.WriteLine("Scene loaded: " + SceneManager.loadedScene);
 Console.WriteLine("HUD coins: " + hud.currency.text);
-Console.WriteLine("HUD points: " + hud.points.text);
 Console.WriteLine("Continue price: " + UnityEngine.Object.FindObjectOfType<ContinueView>().continuePriceText.text);
