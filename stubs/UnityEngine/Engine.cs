@@ -60,8 +60,11 @@ namespace UnityEngine {
 			PlayerPrefs.DeleteAll();
 		}
 
+		/// <summary>
+		/// A snapshot of the awoken behaviours; whether each is still live is checked as it is called.
+		/// </summary>
 		static List<MonoBehaviour> Live() =>
-			objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(c => c.awoken).ToList();
+			objects.SelectMany(o => o.components).OfType<MonoBehaviour>().Where(c => c.awoken).ToList();
 
 		static bool IsLive(MonoBehaviour behaviour) => !behaviour.destroyed && behaviour.gameObject.activeInHierarchy;
 
