@@ -128,7 +128,7 @@ public class ScrollRectSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler,
 
         // This mirrors SnapTo: with the grid at -300 and cellWidth 200, cursorX is 400 and selects
         // the item at 400.
-        float cursorX = Mathf.Abs(grid.anchoredPosition.x) + cellWidth / 2f;
+        float cursorX = -grid.anchoredPosition.x + cellWidth / 2f;
 
         if (isSwipe) {
             SnapTo(lastSnappedElement);

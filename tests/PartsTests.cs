@@ -83,6 +83,12 @@ public class PartsTests : GameTest
 		snap.OnEndDrag(null);
 		Assert.Same(items[3], snapped.Last());
 		Assert.Equal(3, snapped.Count);
+
+		snap.OnBeginDrag(null);
+		Run(0.5f);
+		grid.anchoredPosition = new Vector2(150, 0);
+		snap.OnEndDrag(null);
+		Assert.Same(items[0], snapped.Last());
 	}
 
 	[Fact]

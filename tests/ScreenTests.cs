@@ -74,6 +74,7 @@ public class ScreenTests : GameTest
 		Assert.Equal(1, quits);
 		Assert.False(paused[paused.Count - 1]);
 		Assert.Equal(0, hud.canvasGroup.alpha);
+		Assert.True(Find<AudioService>().mixer.GetFloat("LowPassCutoff", out cutoff) && cutoff == 22000);
 	}
 
 	[Fact]

@@ -172,6 +172,7 @@ namespace ALVIMEX.Game
 		public void OnGoHome()
 		{
 			// Unpauses before leaving so the home screen does not inherit a paused game.
+			audioService.LowPass( false);
 			gamePausedSignal.Dispatch( false);
 			HidePauseDialog( false);
 			HideSigns();
