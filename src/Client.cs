@@ -98,14 +98,13 @@ public class Client : MonoBehaviour, IPoolableItem
 		IsOrderVisible = false;
 	}
 
-    public void CreateOrder(int orserSize)
+    public void CreateOrder(int orderSize)
 	{
 		Order = new Queue<OrderItem>();                
-        for (int i = 0; i < orserSize; i++)
+        for (int i = 0; i < orderSize; i++)
 		{
 			OrderItem item = new OrderItem ();
-			Food p = GetRandomProduct();
-			item.type = p;
+			item.type = GetRandomProduct();
 
 			Order.Enqueue(item);
 		}
@@ -258,8 +257,8 @@ public class Client : MonoBehaviour, IPoolableItem
 		if (normalBehaviour) {
 			// Left and right are equally likely, and flipX makes a left-walking sprite face its
 			// direction.
-			var direction = (ClientMoveDirection)(UnityRandom.value > 0.5f ? (int)ClientMoveDirection.RIGHT : (int)ClientMoveDirection.LEFT);
-			spriteRenderer.flipX = direction == ClientMoveDirection.LEFT ? true : false;
+			var direction = UnityRandom.value > 0.5f ? ClientMoveDirection.RIGHT : ClientMoveDirection.LEFT;
+			spriteRenderer.flipX = direction == ClientMoveDirection.LEFT;
 			move.SetDirection (direction);
 			animator.Play ("Side");
 			yield break;
@@ -314,8 +313,8 @@ public class Client : MonoBehaviour, IPoolableItem
 		}
 		// Reached only by skins with no special exit of their own, such as Alien or Woman when the
 		// random roll goes against walking off.
-		var direction2 = (ClientMoveDirection)(UnityRandom.value > 0.5f ? (int)ClientMoveDirection.RIGHT : (int)ClientMoveDirection.LEFT);
-		spriteRenderer.flipX = direction2 == ClientMoveDirection.LEFT ? true : false;
+		var direction2 = UnityRandom.value > 0.5f ? ClientMoveDirection.RIGHT : ClientMoveDirection.LEFT;
+		spriteRenderer.flipX = direction2 == ClientMoveDirection.LEFT;
 		move.SetDirection (direction2);
 		animator.Play ("Side");
 		yield return null;
