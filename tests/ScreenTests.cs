@@ -154,7 +154,7 @@ public class ScreenTests : GameTest
 		Assert.Equal(1, continues);
 
 		screen.OnWatchAd();
-		Assert.True(player.playersOwnsAViedeoAd);
+		Assert.True(player.playerOwnsAVideoAd);
 		Assert.Equal(2, continues);
 
 		screen.OnCancleButtonClicked();

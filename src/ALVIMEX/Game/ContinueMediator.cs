@@ -133,7 +133,7 @@ namespace ALVIMEX.Game
             analytics.CustomEvent("ContinueAd");
             // The flag is set and continue is dispatched right away; nothing here waits for an ad
             // to finish.
-            playerModel.playersOwnsAViedeoAd = true;
+            playerModel.playerOwnsAVideoAd = true;
             continueSignal.Dispatch();
 		}
 

@@ -13,7 +13,7 @@ namespace ALVIMEX.Game
 
         public int Points;
         public int CurrentGameEarnings;
-        public bool playersOwnsAViedeoAd;
+        public bool playerOwnsAVideoAd;
 
         public void Save()
         {
